@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Referenced by GameController; its page logic is not part of this scene's scripts.
+/// </summary>
+public class oneTimeShare : MonoBehaviour {
+}
