@@ -78,8 +78,7 @@ public static class Level
 		result.Prize = Obj("Prize", page, false);
 		Add<Text>("PrizeText", result.Prize);
 		result.RematchButton = Add<Button>("RematchButton", page);
-		var blank = new Texture2D(1, 1);
-		result.AllPics = new[] { Sprite.Create(blank, new Rect(0, 0, 1, 1), new Vector2(0, 0)), Sprite.Create(blank, new Rect(0, 0, 1, 1), new Vector2(0, 0)) };
+		result.AllPics = new[] { 0, 1 }.Select(i => Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0, 0))).ToArray();
 
 		var game = Add<GameController>("GameController");
 		game.levelFailRef = Add<Levelfail>("Levelfail");

@@ -70,11 +70,9 @@ namespace UnityEngine
 		public string name;
 		internal bool dead;
 
-		public static implicit operator bool(Object o) { return o != null && !o.dead; }
-
-		public static Object Instantiate(Object original) { return ((GameObject)original).Clone(original.name + "(Clone)", null); }
-
-		public static void DontDestroyOnLoad(Object target) { ((GameObject)target).kept = true; }
+		public static implicit operator bool(Object o) => o != null && !o.dead;
+		public static Object Instantiate(Object original) => ((GameObject)original).Clone(original.name + "(Clone)", null);
+		public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;
 	}
 
 	public class GameObject : Object
@@ -99,7 +97,7 @@ namespace UnityEngine
 			return asset;
 		}
 
-		public bool activeInHierarchy { get { return !dead && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+		public bool activeInHierarchy => !dead && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 		public void SetActive(bool value)
 		{
@@ -118,15 +116,8 @@ namespace UnityEngine
 			return c;
 		}
 
-		public T GetComponent<T>() where T : Component
-		{
-			return comps.OfType<T>().FirstOrDefault();
-		}
-
-		public T GetComponentInChildren<T>() where T : Component
-		{
-			return GetComponent<T>() ?? transform.children.Select(t => t.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
-		}
+		public T GetComponent<T>() where T : Component => comps.OfType<T>().FirstOrDefault();
+		public T GetComponentInChildren<T>() where T : Component => GetComponent<T>() ?? transform.children.Select(t => t.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
 
 		/// <summary>Calls the method on every component that has it; a missing receiver is an error.</summary>
 		public void SendMessage(string methodName, object value = null)
@@ -141,13 +132,7 @@ namespace UnityEngine
 			clone.transform.position = transform.position;
 			clone.transform.localScale = transform.localScale;
 			clone.transform.parent = parent;
-			foreach (var c in comps.Skip(1))
-			{
-				var copy = c.Copy();
-				copy.gameObject = clone;
-				copy.awoken = copy.started = false;
-				clone.comps.Add(copy);
-			}
+			foreach (var c in comps.Skip(1)) clone.comps.Add(c.Copy(clone));
 			foreach (var child in transform.children) child.gameObject.Clone(child.gameObject.name, clone.transform);
 			return clone;
 		}
@@ -165,7 +150,7 @@ namespace UnityEngine
 	{
 		public GameObject gameObject;
 		internal bool awoken, started;
-		public Transform transform { get { return gameObject.transform; } }
+		public Transform transform => gameObject.transform;
 
 		internal void Wake()
 		{
@@ -182,7 +167,13 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal Component Copy() { return (Component)MemberwiseClone(); }
+		internal Component Copy(GameObject owner)
+		{
+			var copy = (Component)MemberwiseClone();
+			copy.gameObject = owner;
+			copy.awoken = copy.started = false;
+			return copy;
+		}
 	}
 
 	public class Transform : Component
@@ -193,18 +184,16 @@ namespace UnityEngine
 
 		public Transform parent
 		{
-			get { return parentTransform; }
+			get => parentTransform;
 			set { parentTransform?.children.Remove(this); parentTransform = value; value?.children.Add(this); }
 		}
 	}
 
 	public class MonoBehaviour : Component
 	{
-		public void Invoke(string methodName, float time) { Engine.invokes.Add((this, methodName, Engine.time + time)); }
-
-		public void StartCoroutine(IEnumerator routine) { Engine.Step(this, routine); }
-
-		public static void print(object message) { Debug.Log(message); }
+		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Engine.time + time));
+		public void StartCoroutine(IEnumerator routine) => Engine.Step(this, routine);
+		public static void print(object message) => Debug.Log(message);
 	}
 
 	public class WaitForSeconds
@@ -219,12 +208,12 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
-		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
-		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
+		public static Vector3 zero => new Vector3(0, 0, 0);
+		public static Vector3 one => new Vector3(1, 1, 1);
+		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+		public override string ToString() => "(" + x + ", " + y + ", " + z + ")";
 	}
 
 	public struct Vector2
@@ -241,31 +230,31 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public static int Clamp(int value, int min, int max) { return Math.Clamp(value, min, max); }
-		public static float Clamp(float value, float min, float max) { return Math.Clamp(value, min, max); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
+		public static int Clamp(int value, int min, int max) => Math.Clamp(value, min, max);
+		public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
+		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 	}
 
 	public static class Debug
 	{
-		public static void Log(object message) { Console.WriteLine(message); }
+		public static void Log(object message) => Console.WriteLine(message);
 	}
 
 	/// <summary>Saved values, kept in memory.</summary>
 	public static class PlayerPrefs
 	{
-		public static int GetInt(string key, int defaultValue) { return Engine.prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
-		public static void SetInt(string key, int value) { Engine.prefs[key] = value; }
-		public static string GetString(string key, string defaultValue) { return Engine.prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
-		public static void SetString(string key, string value) { Engine.prefs[key] = value; }
-		public static bool HasKey(string key) { return Engine.prefs.ContainsKey(key); }
+		public static int GetInt(string key, int defaultValue) => Engine.prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
+		public static void SetInt(string key, int value) => Engine.prefs[key] = value;
+		public static string GetString(string key, string defaultValue) => Engine.prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
+		public static void SetString(string key, string value) => Engine.prefs[key] = value;
+		public static bool HasKey(string key) => Engine.prefs.ContainsKey(key);
 	}
 
 	/// <summary>The screen shows the host's texture, or a blank 1280 x 720 frame.</summary>
 	public static class Screen
 	{
-		public static int width { get { return Engine.screen?.width ?? 1280; } }
-		public static int height { get { return Engine.screen?.height ?? 720; } }
+		public static int width => Engine.screen?.width ?? 1280;
+		public static int height => Engine.screen?.height ?? 720;
 	}
 
 	public enum TextureFormat { RGB24 }
@@ -292,10 +281,9 @@ namespace UnityEngine
 				}
 		}
 
-		int Index(int x, int y) { return ((height - 1 - y) * width + x) * 4; }
+		int Index(int x, int y) => ((height - 1 - y) * width + x) * 4;
 
 		public void Apply() { }
-
 		public byte[] EncodeToPNG()
 		{
 			var png = new MemoryStream();
@@ -328,9 +316,8 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 
-		public void Stop() { Debug.Log("sound: stop " + clip?.name); }
-
-		public void PlayOneShot(AudioClip clip, float volumeScale) { Debug.Log("sound: play " + clip.name + " at " + volumeScale); }
+		public void Stop() => Debug.Log("sound: stop " + clip?.name);
+		public void PlayOneShot(AudioClip clip, float volumeScale) => Debug.Log("sound: play " + clip.name + " at " + volumeScale);
 	}
 }
 
