@@ -34,7 +34,6 @@ public class capture : MonoBehaviour {
         // nothing.
         if (Count < 2)
         {
-            Count++;
             print("Count" + Count);
             // Width is screen width divided by 1.75; on a 1750 pixel wide screen that is 1000
             // pixels.
@@ -47,6 +46,7 @@ public class capture : MonoBehaviour {
             tex[Count].Apply();
 
             Photosarray[Count] = tex[Count].EncodeToPNG();
+            Count++;
         }
     }
 

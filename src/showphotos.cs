@@ -22,7 +22,7 @@ public class showphotos : MonoBehaviour {
         Textures[0] = new Texture2D(Screen.width, Screen.height);
         Textures[0].LoadImage(capture.Photosarray[0]);
 
-        Spr1 = Sprite.Create(Textures[1], new Rect(0, 0, Screen.width / 2, Screen.height / 2), new Vector2(0, 0));
+        Spr1 = Sprite.Create(Textures[0], new Rect(0, 0, Screen.width / 2, Screen.height / 2), new Vector2(0, 0));
         Image[0].overrideSprite = Spr1;
 
         capture.Mee.Resetcapture();

@@ -19,6 +19,7 @@ public class LevelTests
 		Menu_BikeMaster.Is_Ai = Menu_BikeMaster.IsMultiPlayer = DailyChallangePage_BM.isDailyChalLevelPlaying = false;
 		Console.SetOut(output);
 		Level.Load();
+		capture.Mee.Resetcapture();
 	}
 
 	static void Run(params string[] lines)
@@ -202,5 +203,41 @@ public class LevelTests
 		Assert.EndsWith("sound: stop music\nsound: play crash at 0.5\nsound: stop bike engine\n", output.ToString());
 		Run("finish 0 0 0");
 		Assert.Contains("sound: stop music\nsound: play race end at 1\nsound: play voice at 1\n", output.ToString());
+	}
+
+	/// <summary>A 14 x 8 screen whose quarters have the red values 0, 60 (top) and 120, 180 (bottom).</summary>
+	static string Screenshot()
+	{
+		var pixels = new byte[14 * 8 * 4];
+		for (int i = 0; i < 14 * 8; i++)
+		{
+			pixels[i * 4] = (byte)((i % 14 / 7 + i / 14 / 4 * 2) * 60);
+			pixels[i * 4 + 3] = 255;
+		}
+		var file = Path.GetTempFileName();
+		using (var png = File.Create(file)) new StbImageWriteSharp.ImageWriter().WritePng(pixels, 14, 8, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, png);
+		return file;
+	}
+
+	[Fact]
+	public void TheFirstSnapshotIsShownThenAllAreCleared()
+	{
+		var shot = Screenshot();
+		Run("snap " + shot, "wait 1", "click showphotos ShowImage", "look " + shot);
+		var shown = StbImageSharp.ImageResult.FromMemory(File.ReadAllBytes(shot), StbImageSharp.ColorComponents.RedGreenBlueAlpha);
+		Assert.Equal((7, 4), (shown.Width, shown.Height));
+		Assert.Equal(new byte[] { 120, 120, 120, 120, 180, 180, 180 }, Enumerable.Range(0, 7).Select(x => shown.Data[x * 4]));
+		Assert.All(capture.Photosarray, Assert.Null);
+	}
+
+	[Fact]
+	public void OnlyTwoSnapshotsAreKeptUntilAReset()
+	{
+		var shot = Screenshot();
+		Run("snap " + shot, "wait 1", "snap " + shot, "wait 1", "snap " + shot, "wait 1");
+		Assert.Equal(2, capture.Photosarray.Count(p => p != null));
+		Assert.Null(capture.Photosarray[2]);
+		Run("click showphotos ShowImage", "snap " + shot, "wait 1");
+		Assert.NotNull(capture.Photosarray[0]);
 	}
 }
