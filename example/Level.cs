@@ -33,7 +33,7 @@ public static class Level
 	static AudioSource Source(GameObject on, string clip)
 	{
 		var source = on.AddComponent<AudioSource>();
-		source.clip = clip == null ? null : new AudioClip { name = clip };
+		source.clip = new AudioClip { name = clip };
 		return source;
 	}
 
@@ -49,8 +49,8 @@ public static class Level
 		sound.gameObject.AddComponent<DontDestroy>();
 		sound.bgmSource = Source(sound.gameObject, "music");
 		sound.bikeSource = Source(sound.gameObject, "bike engine");
-		sound.source1 = Source(sound.gameObject, null);
-		sound.source3 = Source(sound.gameObject, null);
+		sound.source1 = sound.gameObject.AddComponent<AudioSource>();
+		sound.source3 = sound.gameObject.AddComponent<AudioSource>();
 		sound.source1Clips = Clips("race end", "crash");
 		sound.source3Clips = Clips("voice");
 		Add<AdManager>("AdManager").gameObject.AddComponent<DontDestroy>();
