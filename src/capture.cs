@@ -34,19 +34,20 @@ public class capture : MonoBehaviour {
         // nothing.
         if (Count < 2)
         {
-            print("Count" + Count);
+            int slot = Count++;
+            print("Count" + slot);
             // Width is screen width divided by 1.75; on a 1750 pixel wide screen that is 1000
             // pixels.
-            tex[Count] = new Texture2D(Mathf.CeilToInt((float)Screen.width / 1.75f), Mathf.CeilToInt((float)Screen.height), TextureFormat.RGB24, false, false);
+            Destroy(tex[slot]);
+            tex[slot] = new Texture2D(Mathf.CeilToInt((float)Screen.width / 1.75f), Mathf.CeilToInt((float)Screen.height), TextureFormat.RGB24, false, false);
             // ReadPixels must run after the frame is rendered, so the read waits for end of frame.
             yield return new WaitForEndOfFrame();
             // The read starts a quarter of the way across the screen, e.g. x = 437 on a 1750 pixel
             // screen.
-            tex[Count].ReadPixels(new Rect(Screen.width / 4, 0, Screen.width /1.75f, Screen.height), 0, 0);
-            tex[Count].Apply();
+            tex[slot].ReadPixels(new Rect(Screen.width / 4, 0, Screen.width /1.75f, Screen.height), 0, 0);
+            tex[slot].Apply();
 
-            Photosarray[Count] = tex[Count].EncodeToPNG();
-            Count++;
+            Photosarray[slot] = tex[slot].EncodeToPNG();
         }
     }
 

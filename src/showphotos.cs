@@ -19,6 +19,7 @@ public class showphotos : MonoBehaviour {
     /// </summary>
     public void ShowImage()
     {
+        Destroy(Textures[0]);
         Textures[0] = new Texture2D(Screen.width, Screen.height);
         Textures[0].LoadImage(capture.Photosarray[0]);
 

@@ -234,8 +234,9 @@ public class LevelTests
 	public void OnlyTwoSnapshotsAreKeptUntilAReset()
 	{
 		var shot = Screenshot();
-		Run("snap " + shot, "wait 1", "snap " + shot, "wait 1", "snap " + shot, "wait 1");
+		Run("snap " + shot, "snap " + shot, "wait 1");
 		Assert.Equal(2, capture.Photosarray.Count(p => p != null));
+		Run("snap " + shot, "wait 1");
 		Assert.Null(capture.Photosarray[2]);
 		Run("click showphotos ShowImage", "snap " + shot, "wait 1");
 		Assert.NotNull(capture.Photosarray[0]);
