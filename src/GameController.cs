@@ -134,7 +134,7 @@ public class GameController : MonoBehaviour {
         // Each fail costs 100 points, clamped to half of the base score; for level 1 that is 1000,
         // 900, and so on down to 500.
         levelscores[LevelSelection_BikeMaster.SelectedLevel - 1] -= 100;
-        levelscores[LevelSelection_BikeMaster.SelectedLevel - 1] = (int)Mathf.Clamp(levelscores[LevelSelection_BikeMaster.SelectedLevel - 1], fixedscores[LevelSelection_BikeMaster.SelectedLevel - 1] / 2, fixedscores[LevelSelection_BikeMaster.SelectedLevel - 1]);
+        levelscores[LevelSelection_BikeMaster.SelectedLevel - 1] = Mathf.Clamp(levelscores[LevelSelection_BikeMaster.SelectedLevel - 1], fixedscores[LevelSelection_BikeMaster.SelectedLevel - 1] / 2, fixedscores[LevelSelection_BikeMaster.SelectedLevel - 1]);
         totalFails++;
         if (totalFails >= 15)
         {
@@ -242,7 +242,7 @@ public class GameController : MonoBehaviour {
         if (tmp == LevelSelection_BikeMaster.SelectedLevel && tmp < CreateLevelButtons_BM.totalLevelsInGame && !DailyChallangePage_BM.isDailyChalLevelPlaying)
         {
             ++tmp;
-            WonedReward = (2000) + string.Empty;
+            WonedReward = "2000";
         }
         
         Debug.Log("lvl unlocked"+tmp);
@@ -273,7 +273,7 @@ public class GameController : MonoBehaviour {
 		summaryTxts[0].text =  "Level Score :   " + LvlScore;
 		summaryTxts[1].text =  "Cash Reward :   " + WonedReward;
 		summaryTxts[2].text =  "Total Score :   " + PlayerPrefManager.getIntVal(PlayerPrefManager.totalScore,0);
-        TotalScore = (int)Mathf.Clamp(TotalScore, 0, 100090);
+        TotalScore = Mathf.Clamp(TotalScore, 0, 100090);
         // WonedReward must stay a numeric string, because int.Parse throws otherwise.
         PlayerPrefManager.ADDCOINS(int.Parse(WonedReward));
 	}
@@ -321,11 +321,11 @@ public class GameController : MonoBehaviour {
     private IEnumerator showLevelCompAnim()
     {
 
-        GameObject eff = Instantiate(GameEffectsControler.instance.particleSystems[0]) as GameObject;
+        GameObject eff = Instantiate(GameEffectsControler.instance.particleSystems[0]);
         eff.transform.position = lcEffectsPos - new Vector3(zpos[0], -3, 0);
         for (int i = 0; i < 3; i++)
         {
-            eff = Instantiate(GameEffectsControler.instance.EndParticleEffects[i]) as GameObject;
+            eff = Instantiate(GameEffectsControler.instance.EndParticleEffects[i]);
             eff.transform.position = lcEffectsPos - new Vector3(zpos[i], 0, 0);
             yield return new WaitForSeconds(.5f);
 

@@ -105,8 +105,7 @@ public class PlayerPrefManager : MonoBehaviour
     public static int GET_COINS()
     {
         init();
-        int coins = PlayerPrefs.GetInt(PlayerPrefManager.totalCoinsHave, 1);
-        return coins;
+        return PlayerPrefs.GetInt(PlayerPrefManager.totalCoinsHave, 1);
     }
 
     static void SET_COINS(int coins)

@@ -39,7 +39,7 @@ public class capture : MonoBehaviour {
             // Width is screen width divided by 1.75; on a 1750 pixel wide screen that is 1000
             // pixels.
             Destroy(tex[slot]);
-            tex[slot] = new Texture2D(Mathf.CeilToInt((float)Screen.width / 1.75f), Mathf.CeilToInt((float)Screen.height), TextureFormat.RGB24, false, false);
+            tex[slot] = new Texture2D(Mathf.CeilToInt(Screen.width / 1.75f), Mathf.CeilToInt(Screen.height), TextureFormat.RGB24, false, false);
             // ReadPixels must run after the frame is rendered, so the read waits for end of frame.
             yield return new WaitForEndOfFrame();
             // The read starts a quarter of the way across the screen, e.g. x = 437 on a 1750 pixel

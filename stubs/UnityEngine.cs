@@ -71,7 +71,7 @@ namespace UnityEngine
 		internal bool dead;
 
 		public static implicit operator bool(Object o) => o != null && !o.dead;
-		public static Object Instantiate(Object original) => ((GameObject)original).Clone(original.name + "(Clone)", null);
+		public static T Instantiate<T>(T original) where T : Object => (T)(Object)((GameObject)(Object)original).Clone(original.name + "(Clone)", null);
 		public static void Destroy(Object obj) { if (obj != null) obj.dead = true; }
 		public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;
 	}
