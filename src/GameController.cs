@@ -317,16 +317,16 @@ public class GameController : MonoBehaviour {
     /// <summary>
     /// Only the first three offsets are used.
     /// </summary>
-    float[] zpos = new float[] { 3f, 1.5f, 0, 3, 1.5f, 0 };
+    float[] xpos = new float[] { 3f, 1.5f, 0, 3, 1.5f, 0 };
     private IEnumerator showLevelCompAnim()
     {
 
         GameObject eff = Instantiate(GameEffectsControler.instance.particleSystems[0]);
-        eff.transform.position = lcEffectsPos - new Vector3(zpos[0], -3, 0);
+        eff.transform.position = lcEffectsPos - new Vector3(xpos[0], -3, 0);
         for (int i = 0; i < 3; i++)
         {
             eff = Instantiate(GameEffectsControler.instance.EndParticleEffects[i]);
-            eff.transform.position = lcEffectsPos - new Vector3(zpos[i], 0, 0);
+            eff.transform.position = lcEffectsPos - new Vector3(xpos[i], 0, 0);
             yield return new WaitForSeconds(.5f);
 
         }
