@@ -1,4 +1,4 @@
-// The start: it does Unity's part for the level scene and no more. It builds the scene in code, runs
+// The example host: it does Unity's part for the level scene and no more. It builds the scene in code, runs
 // frames on the engine stand-in's clock and passes on the commands read from standard input.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Tests of the level scene's jobs, each from a fresh scene built by the example's own code.
+// Tests of the level scene, each from a fresh scene built by the example's own code.
 using System;
 using System.IO;
 using System.Linq;
